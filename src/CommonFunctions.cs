@@ -7,7 +7,6 @@ using Android.Support.V4.Widget;
 using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 using Android.Views;
-using Android.Webkit;
 using Android.Widget;
 using App;
 using ImageViews.Photo;

@@ -278,7 +278,7 @@ namespace App2
 
         public bool OnNavigationItemSelected(IMenuItem item)
         {
-            var intent = new Intent(this, typeof(SecondActivity));
+            var intent = new Intent(this, typeof(App.SecondActivity));
 
             CommonFunctions.NavigationItemSelected(this, intent, item.TitleFormatted.ToString(), this);
             DrawerLayout drawer = FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
