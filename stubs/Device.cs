@@ -40,6 +40,10 @@ namespace Android.App
             Dialog = null;
             var designer = app.GetType(app.GetCustomAttribute<ResourceDesignerAttribute>().FullName);
             ids = designer.GetNestedTypes().SelectMany(t => t.GetFields().Select(f => (t.Name.ToLower() + "/" + f.Name, (int)f.GetValue(null)))).ToDictionary();
+            if (Storage != null)
+            {
+                Directory.Delete(Storage, true);
+            }
             Storage = Directory.CreateTempSubdirectory().FullName;
             declared = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml")).Root.Elements("uses-permission").Select(e => Attribute(e, "name")).ToArray();
             if (Build.VERSION.SdkInt < BuildVersionCodes.M)
