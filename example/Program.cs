@@ -49,14 +49,13 @@ namespace Example
                 else if (words[0] == "menu")
                 {
                     var bar = Find<ActionMenuView>(top.Content);
-                    var item = bar?.Menu.FirstOrDefault(i => i.TitleFormatted == arg);
-                    if (item != null)
+                    if (bar != null && bar.Menu.Any(i => i.TitleFormatted == arg))
                     {
-                        bar.PerformClick(item);
+                        bar.PerformClick(Item(bar.Menu, arg));
                     }
                     else
                     {
-                        top.OnOptionsItemSelected(top.OptionsMenu.First(i => i.TitleFormatted == arg));
+                        top.OnOptionsItemSelected(Item(top.OptionsMenu, arg));
                     }
                 }
                 else if (words[0] == "drawer")
@@ -65,7 +64,7 @@ namespace Example
                     var nav = Find<NavigationView>(top.Content);
                     if (arg != "")
                     {
-                        nav.Listener.OnNavigationItemSelected(nav.Menu.First(i => i.TitleFormatted == arg));
+                        nav.Listener.OnNavigationItemSelected(Item(nav.Menu, arg));
                     }
                 }
                 else if (words[0] == "back")
@@ -145,6 +144,8 @@ namespace Example
             ViewGroup group => group.Children.Any(c => c is AdView) ? "banner ad" : "",
             _ => ""
         };
+
+        static IMenuItem Item(IMenu menu, string title) => menu.FirstOrDefault(i => i.TitleFormatted == title) ?? throw new ArgumentException("no menu item " + title);
 
         static string Titles(IMenu menu) => string.Join(" | ", menu.Select(i => i.TitleFormatted));
 
