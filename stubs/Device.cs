@@ -55,7 +55,7 @@ namespace Android.App
             Run();
         }
 
-        public static void Post(Action work) => loop.Enqueue(work);
+        internal static void Post(Action work) => loop.Enqueue(work);
 
         /// <summary>Runs the work posted to the main loop, and the work that it posts in turn.</summary>
         public static void Run()
