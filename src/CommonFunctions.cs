@@ -76,9 +76,9 @@ namespace App2
             }
             else if (id == "Privacy Policy")
             {
-                // Privacy Policy opens the browser but still falls through to the final else, so
-                // the category activity is also started with no "type" extra.
+                // Privacy Policy opens the browser only; no category activity is started.
                 context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://quotes-app.example/privacy-policy")));
+                return intent;
             }
             // Exit is checked apart from the chain above: it closes this activity and the others
             // in its task and skips starting the intent.

@@ -204,10 +204,13 @@ namespace App2
         private void SaveImage(TypedArray imgs, int i)
         {
             var bitmap = BitmapFactory.DecodeResource(Resources, imgs.GetResourceId(i, -1));
-            // The current local time is used as the title of the gallery entry. The returned path
-            // is not checked, so the toast shows even if the insert did not succeed.
+            // The current local time is used as the title of the gallery entry. The toast shows only
+            // if the insert returned a path.
             string path = MediaStore.Images.Media.InsertImage(ContentResolver, bitmap, DateTime.Now.ToString(), null);
-            Toast.MakeText(this, "Image is saved successfully. Thank you.", ToastLength.Long).Show();
+            if (path != null)
+            {
+                Toast.MakeText(this, "Image is saved successfully. Thank you.", ToastLength.Long).Show();
+            }
         }
 
         private void ShareQuote(TypedArray imgs, int i)
@@ -217,6 +220,10 @@ namespace App2
             // The picture is first added to the gallery so it has a content URI that other apps
             // can read; each share therefore leaves a new gallery entry behind.
             string path = MediaStore.Images.Media.InsertImage(ContentResolver, myBitmap, DateTime.Now.ToString(), null);
+            if (path == null)
+            {
+                return;
+            }
             Android.Net.Uri imageUri = Android.Net.Uri.Parse(path);
             Intent myIntent = new Intent(Intent.ActionSend);
             myIntent.SetType("image/*");

@@ -264,7 +264,7 @@ namespace Android.Net
 
         public string Scheme => text.Split(':')[0];
 
-        public static Uri Parse(string uriString) => new Uri { text = uriString };
+        public static Uri Parse(string uriString) => new Uri { text = uriString ?? throw new ArgumentNullException(nameof(uriString)) };
 
         public override string ToString() => text;
     }

@@ -55,11 +55,16 @@ namespace Tests
         }
 
         [Fact]
-        public void GridWithNoOrUnknownTypeShowsJoel()
+        public void PrivacyPolicyOpensOnlyThePage()
         {
-            var grid = Do("drawer Privacy Policy");
-            Assert.Contains("browser: https://quotes-app.example/privacy-policy", grid);
-            Assert.Contains("item 0: imageView: joel1", grid);
+            var home = Do("drawer Privacy Policy");
+            Assert.Contains("browser: https://quotes-app.example/privacy-policy", home);
+            Assert.Contains("[ThirdActivity]", home);
+        }
+
+        [Fact]
+        public void GridWithUnknownTypeShowsJoel()
+        {
             Application.Context.StartActivity(new Intent(Application.Context, typeof(App2.App.SecondActivity)).PutExtra("type", "nobody"));
             Device.Run();
             Assert.Contains("item 0: imageView: joel1", Program.Screen());
@@ -95,6 +100,15 @@ namespace Tests
             var output = Do("deny", "tap joelCard", "tap my_recycler_view 0", "menu " + action);
             Assert.Contains($"permission dialog (request {request})", output);
             Assert.DoesNotContain("gallery", output);
+        }
+
+        [Theory]
+        [InlineData("Save")]
+        [InlineData("Share")]
+        public void FailedGalleryInsertReportsNoSuccess(string action)
+        {
+            File.WriteAllText(Path.Combine(Device.Storage, "DCIM"), "");
+            Assert.DoesNotContain("*", Do("allow", "tap joelCard", "tap my_recycler_view 0", "menu " + action));
         }
 
         [Fact]
