@@ -48,33 +48,33 @@ namespace App2
         /// Matches on the drawer item's visible title, so renaming a menu entry silently stops it
         /// mapping to a "type" value unless the strings here change too.
         /// </summary>
-        internal static Intent NavigationItemSelected(Context context, Intent intent, string id, Activity activity)
+        internal static Intent NavigationItemSelected(Context context, Intent intent, string title, Activity activity)
         {
-            if (id == "Joel Osteen")
+            if (title == "Joel Osteen")
             {
                 intent.PutExtra("type", "joel");
             }
-            else if (id == "Michael Jordan")
+            else if (title == "Michael Jordan")
             {
                 intent.PutExtra("type", "michael");
             }
-            else if (id == "Positive Quotes")
+            else if (title == "Positive Quotes")
             {
                 intent.PutExtra("type", "positive");
             }
-            else if (id == "Focus Quotes")
+            else if (title == "Focus Quotes")
             {
                 intent.PutExtra("type", "focus");
             }
-            else if (id == "Encouraging Quotes")
+            else if (title == "Encouraging Quotes")
             {
                 intent.PutExtra("type", "encouraging");
             }
-            else if (id == "Deep Meaningful Quotes")
+            else if (title == "Deep Meaningful Quotes")
             {
                 intent.PutExtra("type", "deep");
             }
-            else if (id == "Privacy Policy")
+            else if (title == "Privacy Policy")
             {
                 // Privacy Policy opens the browser only; no category activity is started.
                 context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://quotes-app.example/privacy-policy")));
@@ -82,7 +82,7 @@ namespace App2
             }
             // Exit is checked apart from the chain above: it closes this activity and the others
             // in its task and skips starting the intent.
-            if (id == "Exit")
+            if (title == "Exit")
             {
                 activity.FinishAffinity();
             }
