@@ -41,8 +41,8 @@ namespace App2
 				}
 	            
 				base.OnDestroy();
-				var Card = FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
-				Card.SetAdapter(null);
+				var recyclerView = FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
+				recyclerView.SetAdapter(null);
 				// Clearing the adapter after base.OnDestroy lets the grid drop its holders and the
 				// images bound to them when this activity goes away.
 				System.GC.Collect();
@@ -68,13 +68,13 @@ namespace App2
 				try
 				{
 					string type = this.Intent.GetStringExtra("type");
-					var Card = FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
+					var recyclerView = FindViewById<RecyclerView>(Resource.Id.my_recycler_view);
 					// A missing or unknown "type" extra still shows the "joel" set, because the
 					// adapter falls back to imagesa.
-					Card.SetAdapter(new RecyclerAdapter(type, this));
+					recyclerView.SetAdapter(new RecyclerAdapter(type, this));
 					// Three columns, so 12 pictures fill 4 rows.
 					var mLayoutManager = new GridLayoutManager(this, 3);
-					Card.SetLayoutManager(mLayoutManager);
+					recyclerView.SetLayoutManager(mLayoutManager);
 
 				
 				}
@@ -145,12 +145,12 @@ namespace App2
 			toggle.SyncState();
 			FindViewById<NavigationView>(Resource.Id.nav_view).SetNavigationItemSelectedListener(this);
 
-			FindViewById<CardView>(Resource.Id.michaelCard).Click += C_Click;
-			FindViewById<CardView>(Resource.Id.joelCard).Click += C_Click;
-			FindViewById<CardView>(Resource.Id.positiveCard).Click += C_Click;
-			FindViewById<CardView>(Resource.Id.focusCard).Click += C_Click;
-			FindViewById<CardView>(Resource.Id.encouragingCard).Click += C_Click;
-			FindViewById<CardView>(Resource.Id.deepCard).Click += C_Click;
+			FindViewById<CardView>(Resource.Id.michaelCard).Click += Card_Click;
+			FindViewById<CardView>(Resource.Id.joelCard).Click += Card_Click;
+			FindViewById<CardView>(Resource.Id.positiveCard).Click += Card_Click;
+			FindViewById<CardView>(Resource.Id.focusCard).Click += Card_Click;
+			FindViewById<CardView>(Resource.Id.encouragingCard).Click += Card_Click;
+			FindViewById<CardView>(Resource.Id.deepCard).Click += Card_Click;
             
 			try{
 				// Runtime permission requests exist only from API 23, and older versions grant the
@@ -182,7 +182,7 @@ namespace App2
 			}
 			base.OnDestroy();
 		}
-		private void C_Click(object sender, EventArgs e)
+		private void Card_Click(object sender, EventArgs e)
 		{
 			var view = sender as CardView;
 			// The "type" strings must match the branches in RecyclerAdapter. A card with no branch
@@ -257,7 +257,7 @@ namespace App2
 
 	public class RecyclerHolder : RecyclerView.ViewHolder
 	{
-		public ImageView image2
+		public ImageView image
 		{
 			get;
 			private set;
@@ -277,7 +277,7 @@ namespace App2
 		public RecyclerHolder(View itemView)
 		  : base(itemView)
 		{
-			image2 = (ImageView)itemView.FindViewById(Resource.Id.imageView);
+			image = (ImageView)itemView.FindViewById(Resource.Id.imageView);
 			text = (TextView)itemView.FindViewById(Resource.Id.numbers_text);
 			type = (TextView)ItemView.FindViewById(Resource.Id.typetext);
 
@@ -300,10 +300,10 @@ namespace App2
 		string itemstype;
 		Context context;
 		TypedArray imgs;
-		public RecyclerAdapter(string type, Context context2)
+		public RecyclerAdapter(string type, Context context)
 		{
 			itemstype = type;
-			context = context2;
+			this.context = context;
 			// This is not alphabetical: "focus" maps to imagese and "deep" to imagesd. Keep it in
 			// step with the card ids in ThirdActivity.
 			if (type == "joel")
@@ -352,7 +352,7 @@ namespace App2
 			holder.type.Text = itemstype;
 			// A -1 id comes back when the array entry at this position is not a resource
 			// reference.
-			Glide.With(context).Load(imgs.GetResourceId(position, -1)).Into(holder.image2);
+			Glide.With(context).Load(imgs.GetResourceId(position, -1)).Into(holder.image);
 		}
 
 		public override int ItemCount
