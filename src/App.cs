@@ -73,8 +73,7 @@ namespace App2
 					// adapter falls back to imagesa.
 					recyclerView.SetAdapter(new RecyclerAdapter(type, this));
 					// Three columns, so 12 pictures fill 4 rows.
-					var mLayoutManager = new GridLayoutManager(this, 3);
-					recyclerView.SetLayoutManager(mLayoutManager);
+					recyclerView.SetLayoutManager(new GridLayoutManager(this, 3));
 
 				
 				}
@@ -155,7 +154,7 @@ namespace App2
 			try{
 				// Runtime permission requests exist only from API 23, and older versions grant the
 				// permission at install.
-				if((int)Build.VERSION.SdkInt>= 23){
+				if(Build.VERSION.SdkInt >= BuildVersionCodes.M){
 					if (CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted)
 					{
 						// The request code is 1. The answer is not handled in this file.

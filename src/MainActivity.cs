@@ -215,8 +215,7 @@ namespace App2
 
         private void ShareQuote(TypedArray imgs, int i)
         {
-            Bitmap myBitmap;
-            myBitmap = BitmapFactory.DecodeResource(Resources, imgs.GetResourceId(i, -1));
+            Bitmap myBitmap = BitmapFactory.DecodeResource(Resources, imgs.GetResourceId(i, -1));
             // The picture is first added to the gallery so it has a content URI that other apps
             // can read; each share therefore leaves a new gallery entry behind.
             string path = MediaStore.Images.Media.InsertImage(ContentResolver, myBitmap, DateTime.Now.ToString(), null);
